@@ -632,9 +632,9 @@ public class AddTile : MonoBehaviour
 
 
 
-        // Town mode temporarily swaps the selection to TownTile and the brush to MyTownBrush. This
-        // is restored only after a press. Until then, every frame appends the selection to
-        // MemoryTile again.
+        if (!enter) return;
+        // Town mode swaps the selection to TownTile and the brush to MyTownBrush for this frame;
+        // both are restored at its end, pressed or not.
         if (GlobalSettings.DelegateSetTileNumber == 3)
         {
             MemoryTile.AddRange(GlobalSettings.selectedTiles);
@@ -643,12 +643,11 @@ public class AddTile : MonoBehaviour
             MemoryBrush = GlobalSettings.DelegateBrushNumber;
             GlobalSettings.DelegateBrushNumber = 5;
         }
-        if (!enter) return;
 
         Preview(posID);
 
-        if (!Input.GetMouseButton(0) || !enter) return;
-        myDelegateBrush[GlobalSettings.DelegateBrushNumber](posID.x, posID.y, GlobalSettings.r);
+        if (Input.GetMouseButton(0))
+            myDelegateBrush[GlobalSettings.DelegateBrushNumber](posID.x, posID.y, GlobalSettings.r);
 
         if (GlobalSettings.DelegateSetTileNumber == 3)
         {
@@ -664,11 +663,12 @@ public class AddTile : MonoBehaviour
     /// <summary>
     /// Runs the current brush on layer 2 with a single tile and plain set mode, then restores the
     /// globals. The brush reads only these globals, so the save and restore order must wrap the
-    /// call. memoryTiles[0] throws if the selection is empty.
+    /// call. Nothing is previewed when the selection is empty.
     /// </summary>
     private void Preview(Vector3Int tilePos)
     {
         tilemapLayer[2].ClearAllTiles();
+        if (GlobalSettings.selectedTiles.Count < 1) return;
 
 
         List<Tile> memoryTiles = new List<Tile>();
