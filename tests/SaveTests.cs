@@ -9,7 +9,8 @@ using static MyGlobalVariables;
 
 public class SaveTests
 {
-    // Job 9: records with their tiles round-trip through the save file; a foreign type is refused.
+    // Job 9: records with their tiles round-trip through the save file; a foreign type is refused;
+    // ResetData deletes the file, and with no file LoadGame leaves the list as it is.
     [Fact]
     public void SaveAndLoadRoundTripRecordsAndRefuseForeignTypes()
     {
@@ -28,6 +29,11 @@ public class SaveTests
         using (FileStream file = File.Create(Application.persistentDataPath + "/MySaveData.dat"))
             new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, new List<object> { "x" });
         Assert.Throws<SerializationException>(() => new ForSave().LoadGame());
+        Assert.Same(loaded, Assert.Single(DataSQL));
+
+        new ForSave().ResetData();
+        Assert.False(File.Exists(Application.persistentDataPath + "/MySaveData.dat"));
+        new ForSave().LoadGame();
         Assert.Same(loaded, Assert.Single(DataSQL));
     }
 }
