@@ -22,7 +22,7 @@ public static class Player
     static readonly string[] TileNames = new[] { "Ground", "Grass", "Sand", "Water", "Tree", "Bush", "House", "Wall", "Rock", "Flower" }
         .Concat(Enumerable.Range(0, 12).Select(i => "Shore" + i)).Concat(Enumerable.Range(0, 4).Select(i => "Town" + i)).ToArray();
     const string Symbols = ".,:~Tbh#o*0123456789ABHHHH";
-    public static readonly Dictionary<string, Tile> Tiles = TileNames.ToDictionary(name => name, name => new Tile { name = name });
+    static readonly Dictionary<string, Tile> Tiles = TileNames.ToDictionary(name => name, name => new Tile { name = name });
     static readonly string[] Brushes = { "dot", "line", "circle", "rectangle", "rhomb", "town" };
     static readonly string[] Modes = { "paint", "clear", "water border", "town" };
 
