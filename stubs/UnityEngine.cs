@@ -116,7 +116,6 @@ namespace UnityEngine
             }
             clone.transform = clone.GetComponent<Transform>();
             clone.transform.children = new List<Transform>();
-            clone.transform.parent = null;
             clone.transform.SetParent(parent);
             foreach (Transform child in transform)
                 child.gameObject.Clone(clone.transform);
@@ -127,7 +126,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal List<Transform> children = new List<Transform>();
-        public Transform parent { get; internal set; }
+        public Transform parent { get; private set; }
         public Vector3 position { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
