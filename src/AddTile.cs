@@ -44,6 +44,8 @@ public class AddTile : MonoBehaviour
 
     private List<Tile> MemoryTile = new List<Tile>();
     private int MemoryBrush;
+    // One generator for all cells, so cells painted in the same tick still vary.
+    private System.Random rnd = new System.Random();
     int WidthMapSizeX;
     int WidthMapSizeY;
     void Start()
@@ -70,15 +72,15 @@ public class AddTile : MonoBehaviour
         OnLoad();
     }
     /// <summary>
-    /// Rebuilds the save list from scratch; only cells inside the map bounds on every layer are
-    /// stored.
+    /// Rebuilds the save list from scratch; only cells inside the map bounds on the ground and
+    /// nature layers are stored, not the preview.
     /// </summary>
     public void OnSave()
     {
         MyGlobalVariables.CurrentObject.myList = new List<MyGlobalVariables.MyStruct>();
 
 
-        foreach (Tilemap tilemap in tilemapLayer)
+        foreach (Tilemap tilemap in tilemapLayer.Take(2))
         {
             // The bounds are half-open, so an odd size drops one column. With 101 cells, x runs
             // from -50 to 49.
@@ -180,8 +182,8 @@ public class AddTile : MonoBehaviour
     {
         for (int i = 0; i <= R; i++)
         {
-            Line(X1 - R + i, Y1 + i, Y1 - i);
-            Line(X1 + R - i, Y1 + i, Y1 - i);
+            Line(X1 - R + i, Y1 + i + 1, Y1 - i);
+            Line(X1 + R - i, Y1 + i + 1, Y1 - i);
         }
     }
     private void MyTownBrush(int X1, int Y1, int R)
@@ -416,9 +418,6 @@ public class AddTile : MonoBehaviour
                 }
             }
         }
-        // A new unseeded Random per call can repeat values when several calls come in quick
-        // succession.
-        System.Random rnd = new System.Random();
         Tile tile = GlobalSettings.selectedTiles[rnd.Next(0, GlobalSettings.selectedTiles.Count)];
         // Placing water on ground removes whatever sits above it on layer 1.
         if (GlobalSettings.DelegateLayerNumber == 0)

@@ -31,7 +31,7 @@ public class ForSave
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             // Only the types accepted by SaveDataBinder can be built while reading the file.
             binaryFormatter.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/MySaveData.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/MySaveData.dat", FileMode.Open);
             ForSave data = (ForSave)binaryFormatter.Deserialize(file);
             file.Close();
             // Replaces the shared list. If no file exists, DataSQL is left as it was.

@@ -39,7 +39,7 @@ public class EditorTests
     public void BrushAndRadiusChooseTheShape()
     {
         Fresh.Start("new", "create Isle |", "tile Grass", "brush circle", "radius 2", "move -5 0", "press", "brush rhomb", "move 5 0", "press", "leave");
-        Assert.Equal(new[] { "....,,,.............", "...,,,,,.......,....", "...,,,,,......,,,...", "...,,,,,......,,,...", "....,,,........,...." },
+        Assert.Equal(new[] { "....,,,........,....", "...,,,,,......,,,...", "...,,,,,.....,,,,,..", "...,,,,,......,,,...", "....,,,........,...." },
             Fresh.Map().Skip(2).Take(5));
     }
 
