@@ -48,11 +48,7 @@ public static class Player
             Act(line);
             if (!Application.isQuitting) Console.WriteLine(Screen());
         }
-        if (!Application.isQuitting)
-        {
-            LeaveMap();
-            Unload();
-        }
+        if (!Application.isQuitting) Unload();
     }
 
     public static void Load(int scene)
