@@ -371,9 +371,9 @@ public class AddTile : MonoBehaviour
    
 
     /// <summary>
-    /// Returns true when the cell is outside the map, despite its name. Callers skip on true.
+    /// Returns true when the cell is outside the map. Callers skip on true.
     /// </summary>
-    private bool TileInMap(Vector3Int vector3)
+    private bool TileOutsideMap(Vector3Int vector3)
     {
         if(vector3.x < -WidthMapSizeX / 2 || vector3.x >= WidthMapSizeX / 2 || vector3.y < -WidthMapSizeY / 2 || vector3.y >= WidthMapSizeY / 2)
         {
@@ -388,7 +388,7 @@ public class AddTile : MonoBehaviour
     /// </summary>
     private void MySetTile(Vector3Int vector3)
     {
-        if (TileInMap(vector3)) return;
+        if (TileOutsideMap(vector3)) return;
         // Nature layer: cells over water or already holding a border tile are skipped.
         if (GlobalSettings.DelegateLayerNumber == 1)
         {
@@ -467,7 +467,7 @@ public class AddTile : MonoBehaviour
     /// </summary>
     private void MySetTileWaterBorder(Vector3Int vector3)
     {
-        if (TileInMap(vector3)) return;
+        if (TileOutsideMap(vector3)) return;
         for (int i = 0; i < WaterTile.Length; i++)
         {
             if (tilemapLayer[0].GetTile(vector3) == WaterTile[i])
@@ -576,10 +576,10 @@ public class AddTile : MonoBehaviour
     /// </summary>
     private void MyTown(Vector3Int vector3)
     {
-        if (TileInMap(vector3)) return;
-        if (TileInMap(new Vector3Int(vector3.x+1,vector3.y))) return;
-        if (TileInMap(new Vector3Int(vector3.x, vector3.y - 1))) return;
-        if (TileInMap(new Vector3Int (vector3.x + 1, vector3.y - 1))) return;
+        if (TileOutsideMap(vector3)) return;
+        if (TileOutsideMap(new Vector3Int(vector3.x+1,vector3.y))) return;
+        if (TileOutsideMap(new Vector3Int(vector3.x, vector3.y - 1))) return;
+        if (TileOutsideMap(new Vector3Int (vector3.x + 1, vector3.y - 1))) return;
         // Preview (2) and the nature layer paint every frame; other layers wait for a fresh left
         // click.
         if (GlobalSettings.DelegateLayerNumber == 2 || GlobalSettings.DelegateLayerNumber == 1)
