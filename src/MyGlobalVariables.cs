@@ -14,8 +14,7 @@ public static class MyGlobalVariables
     {
         // Returns a new list, so callers must assign the result back. OrderBy is stable, so equal
         // keys keep their earlier order.
-        List<MyClass> OutputList = OldList.OrderBy(x => x.Favourites).ThenBy(x => x.Name).ToList();
-        return OutputList;
+        return OldList.OrderBy(x => x.Favourites).ThenBy(x => x.Name).ToList();
     }    
 
     [System.Serializable]
