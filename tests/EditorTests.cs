@@ -7,7 +7,7 @@ public class EditorTests
 {
     static string[] Selected() => GlobalSettings.selectedTiles.Select(tile => tile.name).ToArray();
 
-    // Jobs 10, 13, 16 and 4: painted tiles come back on their layers after Back and a double click.
+    // Painted tiles come back on their layers after Back and a double click.
     [Fact]
     public void PaintedTilesComeBackWhenTheMapIsOpenedAgain()
     {
@@ -34,7 +34,7 @@ public class EditorTests
         Assert.Contains("Nature ← Tree* Bush\n", Player.Screen());
     }
 
-    // Job 12 and the shapes: a circle and a rhomb of radius 2.
+    // The brush dropdown and the radius choose the shape: a circle and a rhomb of radius 2.
     [Fact]
     public void BrushAndRadiusChooseTheShape()
     {
@@ -54,7 +54,7 @@ public class EditorTests
         Assert.Equal(4, Fresh.Cells(0, "Grass").Count);
     }
 
-    // Job 13's rules: the preview follows the cursor; nothing is painted off the map; nature skips
+    // The preview follows the cursor; nothing is painted off the map; nature skips
     // water; water clears layer 1; repainting ground clears a shore tile.
     [Fact]
     public void PaintingFollowsTheMapAndTheWater()

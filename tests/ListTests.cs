@@ -27,7 +27,7 @@ public class ListTests
         Assert.Equal(new[] { "1. ☆ Alpha", "2. ☆ Beta" }, Fresh.Rows());
     }
 
-    // Jobs 5, 8 and 1: a star puts the map first and back; Close saves and quits; the next run lists the file.
+    // A star puts the map first and back; Close saves and quits; the next run lists the file.
     [Fact]
     public void FavouritesComeFirstAndTheListIsKept()
     {

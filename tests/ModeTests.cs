@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Job 14, the set-tile modes.</summary>
+/// <summary>The set-tile modes.</summary>
 public class ModeTests
 {
     // Clear and water border need no selection; water only to the left gives GlifTile[5].

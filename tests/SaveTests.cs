@@ -9,7 +9,7 @@ using static MyGlobalVariables;
 
 public class SaveTests
 {
-    // Job 9: records with their tiles round-trip through the save file; a foreign type is refused;
+    // Records with their tiles round-trip through the save file; a foreign type is refused;
     // ResetData deletes the file, and with no file LoadGame leaves the list as it is.
     [Fact]
     public void SaveAndLoadRoundTripRecordsAndRefuseForeignTypes()
